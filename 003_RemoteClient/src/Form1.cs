@@ -362,6 +362,7 @@ namespace RemoteClient {
 				}
 				catch (Exception ex)
 				{
+					tree.EndUpdate();
 					MessageBox.Show(this, ex.Message);
 				}
 			}
@@ -600,6 +601,8 @@ namespace RemoteClient {
 							}
 						}
 					}
+					// The selected scene's icon may have changed, and unload follows it.
+					tree_AfterSelect(this, null);
 				}
 				catch
 				{

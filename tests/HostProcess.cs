@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The stand-in render host, started as its own process with scenes.txt, for every test of the
+	/// "host" collection; it reads what the host prints and types event names on its console.
+	/// </summary>
+	public class HostProcess : IDisposable
+	{
+		private Process process;
+		private List<string> lines = new List<string>();
+
+		public HostProcess()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\"",
+				Path.Combine(dir, "RenderHost.exe"), Path.Combine(dir, "scenes.txt")));
+			start.UseShellExecute = false;
+			start.RedirectStandardInput = true;
+			start.RedirectStandardOutput = true;
+			process = Process.Start(start);
+			process.OutputDataReceived += (sender, e) =>
+			{
+				if (e.Data != null)
+					lock (lines) lines.Add(e.Data);
+			};
+			process.BeginOutputReadLine();
+			Assert.True(Lines(0, 1).Length == 1, "The host did not start; is its port taken by another host?");
+		}
+
+		/// <summary>
+		/// How many lines the host has printed so far.
+		/// </summary>
+		public int Mark
+		{
+			get { lock (lines) return lines.Count; }
+		}
+
+		/// <summary>
+		/// Waits, with the window going on, for count lines after mark and answers them.
+		/// </summary>
+		public string[] Lines(int mark, int count)
+		{
+			FormDriver.PumpUntil(() => Mark >= mark + count);
+			lock (lines) return lines.GetRange(mark, Math.Min(count, lines.Count - mark)).ToArray();
+		}
+
+		/// <summary>
+		/// Answers what the host printed after mark, once a moment has passed for more to arrive.
+		/// </summary>
+		public string[] LinesSince(int mark)
+		{
+			FormDriver.PumpUntil(() => false, 300);
+			return Lines(mark, Mark - mark);
+		}
+
+		public void Type(string line)
+		{
+			process.StandardInput.WriteLine(line);
+			process.StandardInput.Flush();
+		}
+
+		public void Dispose()
+		{
+			process.Kill();
+			process.WaitForExit();
+		}
+	}
+
+	[CollectionDefinition("host")]
+	public class HostCollection : ICollectionFixture<HostProcess>
+	{
+	}
+}

@@ -1,0 +1,148 @@
+using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
+
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// 001_NetRemoting against the stand-in host: each test clicks as a user would and reads what
+	/// the host printed.
+	/// </summary>
+	[Collection("host")]
+	public class NetRemotingTests
+	{
+		private const string Scene = "/Net_Remoting_1: ";
+		private HostProcess host;
+
+		public NetRemotingTests(HostProcess host)
+		{
+			this.host = host;
+			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+		}
+
+		private static NetRemoting.Form1 Open()
+		{
+			NetRemoting.Form1 form = new NetRemoting.Form1();
+			form.Show();
+			return form;
+		}
+
+		/// <summary>
+		/// Clicks Connect and waits until the host has printed its four lines.
+		/// </summary>
+		private void Connect(Form form)
+		{
+			int mark = host.Mark;
+			FormDriver.Click(form, "button_Connect");
+			host.Lines(mark, 4);
+		}
+
+		private static void Type(Form form, string box, string text)
+		{
+			FormDriver.Get<Control>(form, box).Text = text;
+		}
+
+		[Fact]
+		public void ConnectUnloadsAllAndLoadsTheSceneAsTheActiveOne()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				int mark = host.Mark;
+				FormDriver.Click(form, "button_Connect");
+
+				Assert.Equal(new string[] { "unload all", "load /Net_Remoting_1", "activate /Net_Remoting_1", "activate /Net_Remoting_1" },
+					host.Lines(mark, 4));
+			}
+		}
+
+		[Fact]
+		public void SendDataSendsImagesValuesTitlesAndCrawlTextInOneGroup()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				Connect(form);
+				FormDriver.Get<ComboBox>(form, "comboBox_Images_2").SelectedIndex = 3;
+				Type(form, "textBox_Value_1", "2.5");
+				Type(form, "textBox_Value_4", "-4");
+				Type(form, "textBox_Title_3", "Kiwis");
+				Type(form, "textBox_Crawltext", "Breaking news");
+
+				int mark = host.Mark;
+				FormDriver.Click(form, "Button_Send");
+
+				Assert.Equal(new string[] {
+					Scene + "group of 11",
+					Scene + "set /Image1 = peppers.jpg", Scene + "set /Image2 = banana.jpg",
+					Scene + "set /Value1 = 2.5", Scene + "set /Value2 = 1", Scene + "set /Value3 = 1", Scene + "set /Value4 = -4",
+					Scene + "set /Title1 = Avocados", Scene + "set /Title2 = Bananas", Scene + "set /Title3 = Kiwis", Scene + "set /Title4 = Peppers",
+					Scene + "set /CrawlText = Breaking news" }, host.Lines(mark, 12));
+			}
+		}
+
+		[Fact]
+		public void SendDataWithABadValueShowsTheErrorAndLeavesOutOnlyTheValues()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				Connect(form);
+				Type(form, "textBox_Value_3", "abc");
+
+				int mark = host.Mark;
+				Assert.Equal(new string[] { "All Chart Values must be of type Float!" },
+					FormDriver.Dialogs(() => FormDriver.Click(form, "Button_Send")));
+
+				Assert.Equal(new string[] {
+					Scene + "group of 7",
+					Scene + "set /Image1 = peppers.jpg", Scene + "set /Image2 = avocado.jpg",
+					Scene + "set /Title1 = Avocados", Scene + "set /Title2 = Bananas", Scene + "set /Title3 = Tomatos", Scene + "set /Title4 = Peppers",
+					Scene + "set /CrawlText = Text for the Crawl..." }, host.LinesSince(mark));
+			}
+		}
+
+		[Fact]
+		public void FlipAndCrawlButtonsInvokeTheirMethods()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				Connect(form);
+
+				int mark = host.Mark;
+				FormDriver.Click(form, "button_Flip");
+				FormDriver.Click(form, "button_Restart");
+				FormDriver.Click(form, "button_Pause");
+				FormDriver.Click(form, "button_Continue");
+
+				Assert.Equal(new string[] { Scene + "invoke /Next", Scene + "invoke /CrawlRestart", Scene + "invoke /CrawlPause", Scene + "invoke /CrawlContinue" },
+					host.Lines(mark, 4));
+			}
+		}
+
+		[Fact]
+		public void AutoUpdateSendsTheEditedGroupOnlyAfterConnect()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				FormDriver.Get<CheckBox>(form, "checkBox_Autoupdate").Checked = true;
+				int mark = host.Mark;
+				Type(form, "textBox_Crawltext", "Before connect");
+				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 3;
+				Assert.Empty(host.LinesSince(mark));
+
+				Connect(form);
+				mark = host.Mark;
+				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 2;
+				Type(form, "textBox_Value_2", "7");
+				Type(form, "textBox_Title_1", "Limes");
+				Type(form, "textBox_Crawltext", "After connect");
+
+				Assert.Equal(new string[] {
+					Scene + "group of 2", Scene + "set /Image1 = tomatos.jpg", Scene + "set /Image2 = avocado.jpg",
+					Scene + "group of 4", Scene + "set /Value1 = 1", Scene + "set /Value2 = 7", Scene + "set /Value3 = 1", Scene + "set /Value4 = 1",
+					Scene + "group of 4", Scene + "set /Title1 = Limes", Scene + "set /Title2 = Bananas", Scene + "set /Title3 = Tomatos", Scene + "set /Title4 = Peppers",
+					Scene + "set /CrawlText = After connect" }, host.Lines(mark, 14));
+			}
+		}
+	}
+}
