@@ -23,7 +23,7 @@ namespace RenderHost
 		public static void Main(string[] args)
 		{
 			string file = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scenes.txt");
-			SceneHost host = new SceneHost(ReadScenes(file), Console.Out);
+			SceneHost host = new SceneHost(ReadScenes(file));
 
 			RenderHostChannel.Register("RenderHost", RenderHostChannel.Port);
 			RemotingServices.Marshal(host, RenderHostChannel.ObjectUri, typeof(IRenderHost));

@@ -69,12 +69,10 @@ namespace RenderHost
 		private List<Scene> loaded = new List<Scene>();
 		private Scene active;
 		private List<Subscription> subscriptions = new List<Subscription>();
-		private TextWriter log;
 
-		public SceneHost(List<Scene> scenes, TextWriter log)
+		public SceneHost(List<Scene> scenes)
 		{
 			this.scenes = scenes;
-			this.log = log;
 		}
 
 		public override object InitializeLifetimeService()
@@ -82,13 +80,12 @@ namespace RenderHost
 			return null;
 		}
 
+		/// <summary>
+		/// Prints one line of what the host took.
+		/// </summary>
 		public void Print(string format, params object[] args)
 		{
-			lock (log)
-			{
-				log.WriteLine(format, args);
-				log.Flush();
-			}
+			Console.WriteLine(format, args);
 		}
 
 		private Scene FindScene(string path)
