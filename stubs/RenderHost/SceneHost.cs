@@ -135,14 +135,9 @@ namespace RenderHost
 		{
 			lock (this)
 			{
-				Scene scene = FindScene(path);
-				if (!loaded.Contains(scene))
-				{
-					Print("load {0}", scene.Path);
-					loaded.Add(scene);
-				}
+				Scene scene = Load(path);
 				if ((behavior & (LoadBehavior.SetActiveScene | LoadBehavior.Render)) != 0)
-					Activate(path);
+					MakeActive(scene);
 			}
 		}
 
@@ -153,12 +148,25 @@ namespace RenderHost
 		{
 			lock (this)
 			{
-				Scene scene = FindScene(path);
-				if (!loaded.Contains(scene))
-					LoadScene(path, 0);
-				Print("activate {0}", scene.Path);
-				active = scene;
+				MakeActive(Load(path));
 			}
+		}
+
+		private Scene Load(string path)
+		{
+			Scene scene = FindScene(path);
+			if (!loaded.Contains(scene))
+			{
+				Print("load {0}", scene.Path);
+				loaded.Add(scene);
+			}
+			return scene;
+		}
+
+		private void MakeActive(Scene scene)
+		{
+			Print("activate {0}", scene.Path);
+			active = scene;
 		}
 
 		public void UnloadScene(string path)
