@@ -15,6 +15,7 @@ namespace Tests
 	{
 		private Process process;
 		private List<string> lines = new List<string>();
+		private int syncs;
 
 		public HostProcess()
 		{
@@ -34,12 +35,28 @@ namespace Tests
 			Assert.True(Lines(0, 1).Length == 1, "The host did not start; is its port taken by another host?");
 		}
 
-		/// <summary>
-		/// How many lines the host has printed so far.
-		/// </summary>
-		public int Mark
+		private int Mark
 		{
 			get { lock (lines) return lines.Count; }
+		}
+
+		/// <summary>
+		/// Types a name that no scene fires on the host's console and waits for the host's answer,
+		/// which comes after every line that the host printed for what it took before; drops the
+		/// answer and answers how many lines stand before it.
+		/// </summary>
+		public int Sync()
+		{
+			string answer = string.Format("fire sync{0} to 0 subscribers", ++syncs);
+			Type("sync" + syncs);
+			int index = -1;
+			FormDriver.PumpUntil(() =>
+			{
+				lock (lines) index = lines.LastIndexOf(answer);
+				return index >= 0;
+			});
+			lock (lines) lines.RemoveAt(index);
+			return index;
 		}
 
 		/// <summary>
@@ -52,12 +69,12 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Answers what the host printed after mark, once a moment has passed for more to arrive.
+		/// Answers every line that the host printed after mark for what it took so far.
 		/// </summary>
 		public string[] LinesSince(int mark)
 		{
-			FormDriver.PumpUntil(() => false, 300);
-			return Lines(mark, Mark - mark);
+			int end = Sync();
+			lock (lines) return lines.GetRange(mark, end - mark).ToArray();
 		}
 
 		public void Type(string line)

@@ -34,7 +34,7 @@ namespace Tests
 		/// </summary>
 		private void Connect(Form form)
 		{
-			int mark = host.Mark;
+			int mark = host.Sync();
 			FormDriver.Click(form, "button_Connect");
 			host.Lines(mark, 4);
 		}
@@ -49,7 +49,7 @@ namespace Tests
 		{
 			using (NetRemoting.Form1 form = Open())
 			{
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "button_Connect");
 
 				Assert.Equal(new string[] { "unload all", "load /Net_Remoting_1", "activate /Net_Remoting_1", "activate /Net_Remoting_1" },
@@ -69,7 +69,7 @@ namespace Tests
 				Type(form, "textBox_Title_3", "Kiwis");
 				Type(form, "textBox_Crawltext", "Breaking news");
 
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "Button_Send");
 
 				Assert.Equal(new string[] {
@@ -89,7 +89,7 @@ namespace Tests
 				Connect(form);
 				Type(form, "textBox_Value_3", "abc");
 
-				int mark = host.Mark;
+				int mark = host.Sync();
 				Assert.Equal(new string[] { "All Chart Values must be of type Float!" },
 					FormDriver.Dialogs(() => FormDriver.Click(form, "Button_Send")));
 
@@ -108,7 +108,7 @@ namespace Tests
 			{
 				Connect(form);
 
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "button_Flip");
 				FormDriver.Click(form, "button_Restart");
 				FormDriver.Click(form, "button_Pause");
@@ -125,13 +125,13 @@ namespace Tests
 			using (NetRemoting.Form1 form = Open())
 			{
 				FormDriver.Get<CheckBox>(form, "checkBox_Autoupdate").Checked = true;
-				int mark = host.Mark;
+				int mark = host.Sync();
 				Type(form, "textBox_Crawltext", "Before connect");
 				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 3;
 				Assert.Empty(host.LinesSince(mark));
 
 				Connect(form);
-				mark = host.Mark;
+				mark = host.Sync();
 				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 2;
 				Type(form, "textBox_Value_2", "7");
 				Type(form, "textBox_Title_1", "Limes");

@@ -48,7 +48,7 @@ namespace Tests
 			FormDriver.Click(form, "btConnect");
 			FormDriver.Click(form, "btUnloadall");
 			Tree(form).SelectedNode = pick(form);
-			int mark = host.Mark;
+			int mark = host.Sync();
 			FormDriver.Click(form, "btRender");
 			host.LinesSince(mark);
 		}
@@ -101,7 +101,7 @@ namespace Tests
 				FormDriver.Click(form, "btConnect");
 				FormDriver.Click(form, "btUnloadall");
 				Tree(form).SelectedNode = LowerThird(form);
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "btRender");
 
 				Assert.Equal(new string[] { "load /Demo/Lower_Third", "activate /Demo/Lower_Third", "activate /Demo/Lower_Third", Scene + "subscribe /Shown" },
@@ -128,7 +128,7 @@ namespace Tests
 				properties["/Name"].SetValue(data, "Max Muster");
 				properties["/Line"].SetValue(data, 7);
 
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "btSend");
 				MethodButton(form).PerformClick();
 
@@ -194,7 +194,7 @@ namespace Tests
 			{
 				Render(form, LowerThird);
 
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Click(form, "btUnload");
 				FormDriver.Click(form, "btUnloadall");
 
@@ -210,7 +210,7 @@ namespace Tests
 				Render(form, LowerThird);
 
 				Image picture = null;
-				int mark = host.Mark;
+				int mark = host.Sync();
 				FormDriver.Dialogs(() => FormDriver.Click(form, "btSnapshot"),
 					dialog => picture = FormDriver.Get<PictureBox>(dialog, "pictureBox1").Image);
 
