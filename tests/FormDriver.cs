@@ -28,6 +28,11 @@ namespace Tests
 			Get<Button>(form, button).PerformClick();
 		}
 
+		public static void Type(object form, string box, string text)
+		{
+			Get<Control>(form, box).Text = text;
+		}
+
 		/// <summary>
 		/// Runs the action; every modal dialog that it opens is handed to inspect, then closed. Answers
 		/// the text of each dialog: a message box's message, another form's title.

@@ -39,11 +39,6 @@ namespace Tests
 			host.Lines(mark, 4);
 		}
 
-		private static void Type(Form form, string box, string text)
-		{
-			FormDriver.Get<Control>(form, box).Text = text;
-		}
-
 		[Fact]
 		public void ConnectUnloadsAllAndLoadsTheSceneAsTheActiveOne()
 		{
@@ -64,10 +59,10 @@ namespace Tests
 			{
 				Connect(form);
 				FormDriver.Get<ComboBox>(form, "comboBox_Images_2").SelectedIndex = 3;
-				Type(form, "textBox_Value_1", "2.5");
-				Type(form, "textBox_Value_4", "-4");
-				Type(form, "textBox_Title_3", "Kiwis");
-				Type(form, "textBox_Crawltext", "Breaking news");
+				FormDriver.Type(form, "textBox_Value_1", "2.5");
+				FormDriver.Type(form, "textBox_Value_4", "-4");
+				FormDriver.Type(form, "textBox_Title_3", "Kiwis");
+				FormDriver.Type(form, "textBox_Crawltext", "Breaking news");
 
 				int mark = host.Sync();
 				FormDriver.Click(form, "Button_Send");
@@ -87,7 +82,7 @@ namespace Tests
 			using (NetRemoting.Form1 form = Open())
 			{
 				Connect(form);
-				Type(form, "textBox_Value_3", "abc");
+				FormDriver.Type(form, "textBox_Value_3", "abc");
 
 				int mark = host.Sync();
 				Assert.Equal(new string[] { "All Chart Values must be of type Float!" },
@@ -126,16 +121,16 @@ namespace Tests
 			{
 				FormDriver.Get<CheckBox>(form, "checkBox_Autoupdate").Checked = true;
 				int mark = host.Sync();
-				Type(form, "textBox_Crawltext", "Before connect");
+				FormDriver.Type(form, "textBox_Crawltext", "Before connect");
 				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 3;
 				Assert.Empty(host.LinesSince(mark));
 
 				Connect(form);
 				mark = host.Sync();
 				FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 2;
-				Type(form, "textBox_Value_2", "7");
-				Type(form, "textBox_Title_1", "Limes");
-				Type(form, "textBox_Crawltext", "After connect");
+				FormDriver.Type(form, "textBox_Value_2", "7");
+				FormDriver.Type(form, "textBox_Title_1", "Limes");
+				FormDriver.Type(form, "textBox_Crawltext", "After connect");
 
 				Assert.Equal(new string[] {
 					Scene + "group of 2", Scene + "set /Image1 = tomatos.jpg", Scene + "set /Image2 = avocado.jpg",

@@ -59,11 +59,6 @@ namespace Tests
 			return ((IPEndPoint)client.Client.LocalEndPoint).Port;
 		}
 
-		private static void Type(Form form, string box, string text)
-		{
-			FormDriver.Get<Control>(form, box).Text = text;
-		}
-
 		/// <summary>
 		/// Receives one datagram and decodes it as an OSC bundle sent "immediately": each message
 		/// as its address followed by its arguments.
@@ -128,10 +123,10 @@ namespace Tests
 		public void SendDataSendsImagesValuesTitlesAndCrawlTextInOneBundle()
 		{
 			FormDriver.Get<ComboBox>(form, "comboBox_Images_2").SelectedIndex = 3;
-			Type(form, "textBox_Value_1", "2.5");
-			Type(form, "textBox_Value_4", "-4");
-			Type(form, "textBox_Title_2", "Äpfel");
-			Type(form, "textBox_Crawltext", "Breaking news");
+			FormDriver.Type(form, "textBox_Value_1", "2.5");
+			FormDriver.Type(form, "textBox_Value_4", "-4");
+			FormDriver.Type(form, "textBox_Title_2", "Äpfel");
+			FormDriver.Type(form, "textBox_Crawltext", "Breaking news");
 
 			FormDriver.Click(form, "Button_Send");
 
@@ -145,7 +140,7 @@ namespace Tests
 		[Fact]
 		public void SendDataWithABadValueShowsTheErrorAndSendsTheRest()
 		{
-			Type(form, "textBox_Value_2", "one");
+			FormDriver.Type(form, "textBox_Value_2", "one");
 
 			Assert.Equal(new string[] { "All Chart Values must be of type Float!" },
 				FormDriver.Dialogs(() => FormDriver.Click(form, "Button_Send")));
@@ -174,15 +169,15 @@ namespace Tests
 			FormDriver.Get<ComboBox>(form, "comboBox_Images_1").SelectedIndex = 2;
 			Assert.Equal(new List<object[]> { new object[] { "/Images", "tomatos.jpg", "avocado.jpg" } }, Receive(listener));
 
-			Type(form, "textBox_Value_3", "9");
+			FormDriver.Type(form, "textBox_Value_3", "9");
 			Assert.Equal(new List<object[]> {
 				new object[] { "/Chartvalues", 1f, 1f, 9f, 1f },
 				new object[] { "/Charttitles", "Avocados", "Bananas", "Tomatos", "Peppers" } }, Receive(listener));
 
-			Type(form, "textBox_Title_4", "Limes");
+			FormDriver.Type(form, "textBox_Title_4", "Limes");
 			Assert.Equal("Limes", Receive(listener)[1][4]);
 
-			Type(form, "textBox_Crawltext", "Live");
+			FormDriver.Type(form, "textBox_Crawltext", "Live");
 			Assert.Equal(new List<object[]> { new object[] { "/Crawltext", "Live" } }, Receive(listener));
 		}
 
