@@ -30,13 +30,13 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Clicks Connect and waits until the host has printed its four lines.
+		/// Clicks Connect and answers the four lines that the host printed for it.
 		/// </summary>
-		private void Connect(Form form)
+		private string[] Connect(Form form)
 		{
 			int mark = host.Sync();
 			FormDriver.Click(form, "button_Connect");
-			host.Lines(mark, 4);
+			return host.Lines(mark, 4);
 		}
 
 		[Fact]
@@ -44,11 +44,8 @@ namespace Tests
 		{
 			using (NetRemoting.Form1 form = Open())
 			{
-				int mark = host.Sync();
-				FormDriver.Click(form, "button_Connect");
-
 				Assert.Equal(new string[] { "unload all", "load /Net_Remoting_1", "activate /Net_Remoting_1", "activate /Net_Remoting_1" },
-					host.Lines(mark, 4));
+					Connect(form));
 			}
 		}
 

@@ -41,16 +41,17 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Connects, unloads every scene and renders the one picked from the tree.
+		/// Connects, unloads every scene, renders the one picked from the tree and answers the lines
+		/// that the host printed for the render.
 		/// </summary>
-		private void Render(Form form, Func<Form, TreeNode> pick)
+		private string[] Render(Form form, Func<Form, TreeNode> pick)
 		{
 			FormDriver.Click(form, "btConnect");
 			FormDriver.Click(form, "btUnloadall");
 			Tree(form).SelectedNode = pick(form);
 			int mark = host.Sync();
 			FormDriver.Click(form, "btRender");
-			host.LinesSince(mark);
+			return host.LinesSince(mark);
 		}
 
 		private static Button MethodButton(Form form)
@@ -98,14 +99,8 @@ namespace Tests
 		{
 			using (RemoteClient.Form1 form = Open())
 			{
-				FormDriver.Click(form, "btConnect");
-				FormDriver.Click(form, "btUnloadall");
-				Tree(form).SelectedNode = LowerThird(form);
-				int mark = host.Sync();
-				FormDriver.Click(form, "btRender");
-
 				Assert.Equal(new string[] { "load /Demo/Lower_Third", "activate /Demo/Lower_Third", "activate /Demo/Lower_Third", Scene + "subscribe /Shown" },
-					host.Lines(mark, 4));
+					Render(form, LowerThird));
 				object data = FormDriver.Get<PropertyGrid>(form, "propertyGrid1").SelectedObject;
 				PropertyDescriptorCollection properties = ((ICustomTypeDescriptor)data).GetProperties();
 				Assert.Equal(3, properties.Count);
