@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+
+using Ventuz.Kernel;
 
 using Xunit;
 
@@ -9,7 +13,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The stand-in render host, started as its own process with scenes.txt, for every test of the
-	/// "host" collection; it reads what the host prints and types event names on its console.
+	/// "host" collection; it reads what the host prints and types event names on its console, and
+	/// stops the host or puts another in its place for a while.
 	/// </summary>
 	public class HostProcess : IDisposable
 	{
@@ -19,6 +24,12 @@ namespace Tests
 
 		public HostProcess()
 		{
+			Start();
+		}
+
+		private void Start()
+		{
+			int mark = Mark;
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
 			ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\"",
 				Path.Combine(dir, "RenderHost.exe"), Path.Combine(dir, "scenes.txt")));
@@ -32,7 +43,45 @@ namespace Tests
 					lock (lines) lines.Add(e.Data);
 			};
 			process.BeginOutputReadLine();
-			Assert.True(Lines(0, 1).Length == 1, "The host did not start; is its port taken by another host?");
+			Assert.True(Lines(mark, 1).Length == 1, "The host did not start; is its port taken by another host?");
+		}
+
+		/// <summary>
+		/// Stops the host while the action runs, then starts it again.
+		/// </summary>
+		public void Stopped(Action action)
+		{
+			Dispose();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Start();
+			}
+		}
+
+		/// <summary>
+		/// Runs the action with replacement published in the host's place, in this process on the
+		/// host's port, while the host is stopped.
+		/// </summary>
+		public void Replace(MarshalByRefObject replacement, Action action)
+		{
+			Stopped(() =>
+			{
+				RenderHostChannel.Register("replacement", RenderHostChannel.Port);
+				RemotingServices.Marshal(replacement, RenderHostChannel.ObjectUri, typeof(IRenderHost));
+				try
+				{
+					action();
+				}
+				finally
+				{
+					RemotingServices.Disconnect(replacement);
+					ChannelServices.UnregisterChannel(ChannelServices.GetChannel("replacement"));
+				}
+			});
 		}
 
 		private int Mark

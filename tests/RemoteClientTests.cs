@@ -86,6 +86,14 @@ namespace Tests
 				Assert.NotEmpty(Assert.Single(FormDriver.Dialogs(() => FormDriver.Click(form, "btConnect"))));
 				Assert.Empty(Tree(form).Nodes);
 
+				// A host without a scene list answers its name and version, then fails to list its
+				// scenes. Connections are kept by address: this host gets one of its own, so that no
+				// later connect reuses a connection to it.
+				address.Text = "localhost";
+				host.Replace(new RenderHost.SceneHost(null),
+					() => Assert.NotEmpty(Assert.Single(FormDriver.Dialogs(() => FormDriver.Click(form, "btConnect")))));
+				Assert.Empty(Tree(form).Nodes);
+
 				address.Text = "127.0.0.1";
 				FormDriver.Click(form, "btConnect");
 
@@ -204,14 +212,14 @@ namespace Tests
 			{
 				Render(form, LowerThird);
 
-				Image picture = null;
+				Bitmap bitmap = null;
 				int mark = host.Sync();
+				// The picture is copied while the dialog shows it: closing the dialog disposes it.
 				FormDriver.Dialogs(() => FormDriver.Click(form, "btSnapshot"),
-					dialog => picture = FormDriver.Get<PictureBox>(dialog, "pictureBox1").Image);
+					dialog => bitmap = new Bitmap(FormDriver.Get<PictureBox>(dialog, "pictureBox1").Image));
 
 				Assert.Equal(new string[] { "snapshot /Demo/Lower_Third" }, host.Lines(mark, 1));
-				Assert.Equal(new Size(640, 480), picture.Size);
-				Bitmap bitmap = new Bitmap(picture);
+				Assert.Equal(new Size(640, 480), bitmap.Size);
 				bool drawn = false;
 				for (int x = 0; x < bitmap.Width && !drawn; x++)
 					for (int y = 0; y < 40 && !drawn; y++)

@@ -322,8 +322,8 @@ namespace RemoteClient {
 
 		private void btConnect_Click(object sender, System.EventArgs e)
 		{
-			// Connects at most once: the button is disabled after success and the helper is never
-			// cleared.
+			// Connects at most once: the button is disabled after success; a failed connect clears
+			// the helper, so that connect can be tried again.
 			if (ventuz == null)
 			{
 				try
@@ -363,6 +363,10 @@ namespace RemoteClient {
 				catch (Exception ex)
 				{
 					tree.EndUpdate();
+					ventuz = null;
+					btConnect.Enabled = true;
+					btConnect.Text = "connect";
+					btUnloadall.Enabled = false;
 					MessageBox.Show(this, ex.Message);
 				}
 			}
@@ -457,7 +461,7 @@ namespace RemoteClient {
 			}
 			catch(Exception ex)
 			{
-				Console.WriteLine(ex.Message);
+				MessageBox.Show(this, ex.Message, "Render Failed");
 			}
 		}
 
@@ -475,7 +479,7 @@ namespace RemoteClient {
 			}
 			catch(Exception ex)
 			{
-				Console.WriteLine(ex.Message);
+				MessageBox.Show(this, ex.Message, "Unload Failed");
 			}
 		}
 
@@ -670,8 +674,8 @@ namespace RemoteClient {
 
 			public void Send()//Sends the data
 			{
-				// Everything between BeginBatch and EndBatch is applied together; the catch lets
-				// EndBatch run even if SetProperties throws.
+				// Everything between BeginBatch and EndBatch is applied together; the catch shows
+				// the error and lets EndBatch run even if SetProperties throws.
 				scene.BeginBatch();
 				try
 				{
@@ -689,7 +693,10 @@ namespace RemoteClient {
 					scene.SetProperties(names, values);
 					
 				}
-				catch{}
+				catch(Exception ex)
+				{
+					MessageBox.Show(ex.Message, "Send Failed");
+				}
 				scene.EndBatch();
 				//This tells Ventuz that the object is done updating
 			}
@@ -846,6 +853,8 @@ namespace RemoteClient {
 					{
 						SnashotForm frm = new SnashotForm(img);
 						frm.ShowDialog();
+						frm.Dispose();
+						img.Dispose();
 					}
 				}
 			}
