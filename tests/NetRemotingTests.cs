@@ -30,22 +30,34 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Clicks Connect and answers the four lines that the host printed for it.
+		/// Clicks Connect and answers the lines that the host printed for it.
 		/// </summary>
 		private string[] Connect(Form form)
 		{
 			int mark = host.Sync();
 			FormDriver.Click(form, "button_Connect");
-			return host.Lines(mark, 4);
+			return host.LinesSince(mark);
 		}
 
 		[Fact]
-		public void ConnectUnloadsAllAndLoadsTheSceneAsTheActiveOne()
+		public void ConnectUnloadsAllLoadsTheSceneAsTheActiveOneAndSubscribesItsEvents()
 		{
 			using (NetRemoting.Form1 form = Open())
 			{
-				Assert.Equal(new string[] { "unload all", "load /Net_Remoting_1", "activate /Net_Remoting_1", "activate /Net_Remoting_1" },
+				Assert.Equal(new string[] { "unload all", "load /Net_Remoting_1", "activate /Net_Remoting_1",
+					Scene + "subscribe /ImageLoaded1", Scene + "subscribe /ImageLoaded2", "activate /Net_Remoting_1" },
 					Connect(form));
+			}
+		}
+
+		[Fact]
+		public void AfterConnectTheWindowClosesEvenWhenTheHostIsGone()
+		{
+			using (NetRemoting.Form1 form = Open())
+			{
+				Connect(form);
+				host.Stopped(form.Dispose);
+				Assert.True(form.IsDisposed);
 			}
 		}
 

@@ -104,10 +104,17 @@ namespace NetRemoting
 		protected override void Dispose( bool disposing )
 		{
             // The callback is detached whether or not disposing is true, so the scene cannot call
-            // back into a form that is being torn down.
+            // back into a form that is being torn down. Unsubscribing fails once the host is gone;
+            // the window closes all the same.
             if (scene != null)
             {
-                scene.UnsubscribeAllEvents();
+                try
+                {
+                    scene.UnsubscribeAllEvents();
+                }
+                catch
+                {
+                }
                 scene.Callback -= new VentuzEventHandler(scene_Callback);
             }
 
@@ -675,6 +682,8 @@ namespace NetRemoting
 
             // subscribe to feedback events
             scene.Callback += new VentuzEventHandler(scene_Callback);
+            scene.SubscribeEvent(Ext_ImageLoaded1);
+            scene.SubscribeEvent(Ext_ImageLoaded2);
 
             // activate scene
             scene.Activate();
