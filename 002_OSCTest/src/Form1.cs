@@ -693,28 +693,28 @@ namespace OSC_Test
 			OscBundle bundle = new OscBundle();
 			// The argument is always the integer 1 and carries no form data. Only the address
 			// tells the receiver which action is meant.
-			bundle.AddElement(new OscElement(OSC_Flip,new object[]{((int)1)}));
+			bundle.AddElement(new OscElement(OSC_Flip,new object[]{1}));
 			SendOSCBundle(bundle);			
 		}
 
 		private void button_Restart_Click(object sender, System.EventArgs e)
 		{
 			OscBundle bundle = new OscBundle();
-			bundle.AddElement(new OscElement(OSC_CrawlRestart,new object[]{((int)1)}));
+			bundle.AddElement(new OscElement(OSC_CrawlRestart,new object[]{1}));
 			SendOSCBundle(bundle);			
 		}
 
 		private void button_Pause_Click(object sender, System.EventArgs e)
 		{
 			OscBundle bundle = new OscBundle();
-			bundle.AddElement(new OscElement(OSC_CrawlPause,new object[]{((int)1)}));
+			bundle.AddElement(new OscElement(OSC_CrawlPause,new object[]{1}));
 			SendOSCBundle(bundle);				
 		}
 
 		private void button_Continue_Click(object sender, System.EventArgs e)
 		{
 			OscBundle bundle = new OscBundle();
-			bundle.AddElement(new OscElement(OSC_CrawlContinue,new object[]{((int)1)}));
+			bundle.AddElement(new OscElement(OSC_CrawlContinue,new object[]{1}));
 			SendOSCBundle(bundle);				
 		}
 
