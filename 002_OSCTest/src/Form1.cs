@@ -560,9 +560,9 @@ namespace OSC_Test
 					udpWriter = new UdpWriter(IP_TextBox.Text,(int)Port_UpDown.Value);
 					success=true;
 				}
-				catch(Exception CreateEcx)
+				catch(Exception CreateExc)
 				{
-					MessageBox.Show(this,CreateEcx.Message,"Error");
+					MessageBox.Show(this,CreateExc.Message,"Error");
 				}
 			}
 			else success=true;
