@@ -646,8 +646,7 @@ namespace OSC_Test
 
 		private OscElement GetCrawltextElements()
 		{
-			object args=textBox_Crawltext.Text;			
-			return new OscElement(OSC_Crawltext,args);
+			return new OscElement(OSC_Crawltext,textBox_Crawltext.Text);
 		}
 
 		private void AutoUpdateImageData()
