@@ -271,19 +271,18 @@ namespace RenderHost
 			Print("fire {0} to {1} subscribers", eventName, targets.Count);
 			foreach (Subscription target in targets)
 			{
-				Subscription s = target;
 				ThreadPool.QueueUserWorkItem(delegate
 				{
 					try
 					{
-						s.Sink.Fire(eventName);
+						target.Sink.Fire(eventName);
 					}
 					catch (Exception ex)
 					{
 						Print("event {0} not delivered, subscriber dropped: {1}", eventName, ex.Message);
 						lock (this)
 						{
-							subscriptions.Remove(s);
+							subscriptions.Remove(target);
 						}
 					}
 				});
